@@ -1,0 +1,6 @@
+namespace launcher.settings;
+
+public class LauncherSettings
+{
+    public bool DisableGraphics { get; set; }
+}

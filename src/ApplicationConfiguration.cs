@@ -3,13 +3,14 @@ using System.Windows.Forms;
 internal static class ApplicationConfiguration
 {
     /// <summary>
-    /// Must run before any form is created. SystemAware scales to the primary display's DPI at
-    /// startup.
+    /// Must run before any form is created. Without a ThreadException handler Mono ends the program
+    /// on any exception in a window's message handler, where Windows shows a dialog and goes on.
     /// </summary>
     public static void Initialize()
     {
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
-        Application.SetHighDpiMode(HighDpiMode.SystemAware);
+        if (Type.GetType("Mono.Runtime") != null)
+            Application.ThreadException += (_, e) => Console.WriteLine(e.Exception);
     }
 }

@@ -269,7 +269,7 @@
 
                     if (!_dashboardProcess.WaitForExit(3000))
                     {
-                        _dashboardProcess.Kill(entireProcessTree: true);
+                        _dashboardProcess.Kill();
                     }
                 }
             }

@@ -2,7 +2,7 @@ namespace launcher.helpers
 {
     public class FoldersReference
     {
-        public string LauncherExePath => Environment.ProcessPath!;
+        public string LauncherExePath => Application.ExecutablePath;
 
         public string LauncherFolder => Path.GetDirectoryName(LauncherExePath)!;
         public string DownloadFolder => Path.Combine(LauncherFolder, "Downloads");

@@ -24,9 +24,9 @@ public class LauncherDownloadService
 
         long? totalBytes = response.Content.Headers.ContentLength;
 
-        await using var input = await response.Content.ReadAsStreamAsync();
+        using var input = await response.Content.ReadAsStreamAsync();
 
-        await using var output = new FileStream(
+        using var output = new FileStream(
             destinationPath,
             FileMode.Create,
             FileAccess.Write,
@@ -40,9 +40,9 @@ public class LauncherDownloadService
         int lastProgress = -1;
 
         int bytesRead;
-        while ((bytesRead = await input.ReadAsync(buffer)) > 0)
+        while ((bytesRead = await input.ReadAsync(buffer, 0, buffer.Length)) > 0)
         {
-            await output.WriteAsync(buffer.AsMemory(0, bytesRead));
+            await output.WriteAsync(buffer, 0, bytesRead);
 
             totalRead += bytesRead;
 

@@ -21,8 +21,7 @@ public class LauncherInstallationService
 
         ZipFile.ExtractToDirectory(
             zipPath,
-            destinationFolder,
-            true);
+            destinationFolder);
     }
 
     public void ExtractFileFromZip(

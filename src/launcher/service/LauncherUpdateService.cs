@@ -6,7 +6,7 @@ namespace launcher.service
 {
     public class LauncherUpdateService
     {
-        private const string VersionUrl = "http://203.0.113.10:8091/game/launcher/version";
+        private static string VersionUrl => Environment.GetEnvironmentVariable("LAUNCHER_VERSION_URL") ?? "http://203.0.113.10:8091/game/launcher/version";
 
         public async Task<LauncherVersionResponse?> GetVersionInfo()
         {

@@ -1,7 +1,9 @@
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Diagnostics;
 using System.Text;
+using launcher.helpers;
 using launcher.service;
 using launcher.settings;
 
@@ -111,5 +113,29 @@ public class ServiceTests
         Assert.Equal("http://127.0.0.1/launcher.zip", version.Launcher.DownloadUrl);
         Assert.Equal("2.0.0", version.Dashboard.Version);
         Assert.Equal("http://127.0.0.1/dashboard.zip", version.Dashboard.DownloadUrl);
+    }
+
+    [Fact]
+    public void ExtractedUpdaterCopiesTheNewLauncherOver()
+    {
+        var folders = new FoldersReference();
+        new LauncherSelfUpdateService().ExtractUpdater(folders);
+        Assert.True(File.Exists(folders.UpdaterExePath));
+
+        var launcherFolder = TempFolder();
+        var newLauncherFolder = TempFolder();
+        File.WriteAllText(Path.Combine(launcherFolder, "launcher.dll"), "old");
+        File.WriteAllText(Path.Combine(newLauncherFolder, "launcher.dll"), "new");
+        Directory.CreateDirectory(Path.Combine(newLauncherFolder, "assets"));
+        File.WriteAllText(Path.Combine(newLauncherFolder, "assets", "app-icon.ico"), "icon");
+        var ended = Process.Start(new ProcessStartInfo("dotnet", "--version") { UseShellExecute = false, RedirectStandardOutput = true });
+        ended.WaitForExit();
+
+        Process.Start(new ProcessStartInfo(folders.UpdaterExePath,
+            $"{ended.Id} \"{launcherFolder}\" \"{newLauncherFolder}\"") { UseShellExecute = false, RedirectStandardError = true })
+            .WaitForExit();
+
+        Assert.Equal("new", File.ReadAllText(Path.Combine(launcherFolder, "launcher.dll")));
+        Assert.Equal("icon", File.ReadAllText(Path.Combine(launcherFolder, "assets", "app-icon.ico")));
     }
 }

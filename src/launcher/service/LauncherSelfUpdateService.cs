@@ -16,18 +16,6 @@ public class LauncherSelfUpdateService
         ExtractResource(
             "launcher-updater.exe",
             folders.UpdaterExePath);
-
-        ExtractResource(
-            "launcher-updater.dll",
-            folders.UpdaterDllPath);
-
-        ExtractResource(
-            "launcher-updater.deps.json",
-            folders.UpdaterDepsPath);
-
-        ExtractResource(
-            "launcher-updater.runtimeconfig.json",
-            folders.UpdaterRuntimeConfigPath);
     }
 
     private static void ExtractResource(

@@ -32,10 +32,10 @@ public class DirectInputTests
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
 
-        using var client = new TcpClient();
-        for (int i = 0; !client.Connected; i++)
+        TcpClient client = null;
+        for (int i = 0; client == null; i++)
         {
-            try { client.Connect("127.0.0.1", 50050); }
+            try { client = new TcpClient("127.0.0.1", 50050); }
             catch (SocketException) when (i < 50) { Thread.Sleep(100); }
         }
         var stream = client.GetStream();
@@ -57,6 +57,7 @@ public class DirectInputTests
         }
         finally
         {
+            client.Close();
             ui.Send(_ =>
             {
                 service?.Stop();

@@ -275,8 +275,14 @@ public class DirectInputService
         {
             try
             {
-                joystick.Unacquire();
-                joystick.Dispose();
+                try
+                {
+                    joystick.Unacquire();
+                }
+                finally
+                {
+                    joystick.Dispose();
+                }
             }
             catch (Exception e)
             {

@@ -17,7 +17,7 @@ public class TcpServer
     public async Task Start()
     {
         // Only one connection is accepted. Stopping the listener ends a pending accept with one of
-        // the caught exceptions, which are ignored.
+        // the caught exceptions, which are ignored; a port already in use is not caught.
         try
         {
             listener = new TcpListener(
@@ -37,7 +37,7 @@ public class TcpServer
         catch (ObjectDisposedException)
         {
         }
-        catch (SocketException)
+        catch (SocketException e) when (e.SocketErrorCode != SocketError.AddressAlreadyInUse)
         {
         }
     }

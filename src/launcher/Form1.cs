@@ -352,6 +352,10 @@
 
             _dashboardProcess.Exited += (_, _) =>
             {
+                // Closing the launcher ends the dashboard and stops the host itself.
+                if (_allowClose)
+                    return;
+
                 StopDirectInputHost();
                 Invoke(() =>
                 {
@@ -500,7 +504,14 @@
         {
             base.OnShown(e);
 
-            await CheckVersion();
+            try
+            {
+                await CheckVersion();
+            }
+            catch
+            {
+                SetStatus("Failed to check updates");
+            }
         }
 
         async Task CheckVersion()

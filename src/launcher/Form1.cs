@@ -394,10 +394,10 @@
 
         void RefreshDashboardVersion()
         {
-            var type = _launcherVersionService
+            var dashboardVersion = _launcherVersionService
                 .GetDashboardVersion() ?? "--";
 
-            _dashboardVersionLabel.Text = $"iRacing DASHBOARD v{type}";
+            _dashboardVersionLabel.Text = $"iRacing DASHBOARD v{dashboardVersion}";
 
             PositionDashboardVersionLabel();
         }
@@ -429,10 +429,10 @@
                 Font = new Font(_fonts.Families[0], 10)
             };
 
-            var type = _launcherVersionService
+            var dashboardVersion = _launcherVersionService
                 .GetDashboardVersion() ?? "--";
 
-            _dashboardVersionLabel.Text = $"iRacing DASHBOARD v{type}";
+            _dashboardVersionLabel.Text = $"iRacing DASHBOARD v{dashboardVersion}";
 
             Controls.Add(_dashboardVersionLabel);
 

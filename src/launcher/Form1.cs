@@ -583,7 +583,7 @@
                     }
                 );
             }
-            catch (Exception ex)
+            catch
             {
                 SetStatus("Failed to download update");
                 return false;
@@ -649,7 +649,7 @@
             _launcherSelfUpdateService.StartUpdater(
                 _foldersReference.UpdaterExePath,
                 _foldersReference.LauncherFolder,
-                Path.Combine(_foldersReference.LauncherUpdateFolder)
+                _foldersReference.LauncherUpdateFolder
             );
 
             _allowClose = true;

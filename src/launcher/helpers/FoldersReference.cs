@@ -7,7 +7,7 @@ namespace launcher.helpers
         public string LauncherFolder => Path.GetDirectoryName(LauncherExePath)!;
         public string DownloadFolder => Path.Combine(LauncherFolder, "Downloads");
         public string LauncherUpdateFolder => Path.Combine(DownloadFolder, "launcher-update", "iracing-dashboard-launcher");
-        public string LauncherZipPath => Path.Combine(DownloadFolder, $"launcher.zip");
+        public string LauncherZipPath => Path.Combine(DownloadFolder, "launcher.zip");
         public string DashboardFolder => Path.Combine(LauncherFolder, "Dashboard");
         public string DashboardExePath => Path.Combine(DashboardFolder, "iracing-dashboard.exe");
 

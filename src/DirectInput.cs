@@ -1,8 +1,6 @@
 using SharpDX.DirectInput;
 using System;
 using System.Collections.Generic;
-using System.IO.Pipes;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
 

@@ -1,4 +1,3 @@
-using SharpDX;
 using System;
 using System.IO.Pipes;
 

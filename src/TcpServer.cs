@@ -1,8 +1,6 @@
-using SharpDX.Multimedia;
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 
